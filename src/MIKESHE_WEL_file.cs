@@ -426,7 +426,7 @@ namespace EvnoMex
                                                 }
                                             }
                                         }
-                                        else sMess += Environment.NewLine + "Error: While trying to parse 'NoFilters = "+ TableWells[i][4]+"' inside Section [FILTERDATA] inside Section [" + s + "] not found in file.";
+                                        else sMess += Environment.NewLine + "Error: While trying to parse 'NoFilters = "+ TableWells[i][5]+"' inside Section [FILTERDATA] inside Section [" + s + "] not found in file.";
                                     }
                                     else sMess += Environment.NewLine + "Error: Label 'NoFilters' inside Section [FILTERDATA] inside Section [" + s + "] not found in file.";
 

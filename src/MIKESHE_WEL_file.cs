@@ -109,12 +109,14 @@ namespace EvnoMex
             sMessages = "";
             try
             {
-                System.IO.StreamReader sr = new System.IO.StreamReader(sFullName, Encoding.Default, true);
-                // Reads three root sections in file order. Any text a node returns counts as an
-                // error, because OkRead is set below only when the combined messages are empty.
-                for (int i = 0; i < WEL.Length; ++i) sMessages += WEL[i].Read(sr, ref sCurrentLabel, ref OkIncludeSubLevels, ref ilStartLine, ref ilEndLine, 0, ref WEL); //only the root node
+                using (System.IO.StreamReader sr = new System.IO.StreamReader(sFullName, Encoding.Default, true))
+                {
+                    // Reads three root sections in file order. Any text a node returns counts as an
+                    // error, because OkRead is set below only when the combined messages are empty.
+                    for (int i = 0; i < WEL.Length; ++i) sMessages += WEL[i].Read(sr, ref sCurrentLabel, ref OkIncludeSubLevels, ref ilStartLine, ref ilEndLine, 0, ref WEL); //only the root node
 
-                sr.Close();
+                    sr.Close();
+                }
                 OkRead = sMessages.Length == 0;
                 if (OkRead)
                 {
@@ -385,7 +387,7 @@ namespace EvnoMex
                                                         if (m != -1) TableFilters[i][j][6] = WEL[k].ArrayValuesD[m][0].ToString("0");
                                                         else sMess += Environment.NewLine + "Error: Label 'ITEM_NUMBERS' inside Section [" + sFilterI + "] inside Section [" + s + "] not found in file.";
 
-                                                        if (TableFilters[i][j][5].Length > 0 && TableFilters[i][j][6].Length > 0)
+                                                        if (!String.IsNullOrEmpty(TableFilters[i][j][5]) && !String.IsNullOrEmpty(TableFilters[i][j][6]))
                                                         {
                                                             //some file reads
                                                             DFS0_2016r DFS0 = new DFS0_2016r();
@@ -452,7 +454,7 @@ namespace EvnoMex
             // The filter header block is repeated as many times as the largest filter count of any
             // well, so that a well with the most filters lines up column for column with the
             // header.
-            for (int j = 0; j < Enumerable.Max(NoFilters); ++j) sMess += "," + Math1D.ToStringA(TableFiltersHeader, ",");
+            for (int j = 0; NoFilters != null && j < Enumerable.Max(NoFilters); ++j) sMess += "," + Math1D.ToStringA(TableFiltersHeader, ",");
 
             // Every well still produces a line. Wells from index NoWellsMax onward print only
             // "...". For example, NoWells = 5 and NoWellsMax = 3 give three data rows and two

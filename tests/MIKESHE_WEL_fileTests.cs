@@ -64,6 +64,7 @@ namespace EvnoMex
         [InlineData("ID = 'W2'", "ID 'W2'", false, "Error: Line 43 in Section [WELLNO_2] is neither a section, a keyword line nor EndSect: ID 'W2'")]
         [InlineData("XCOR = 1000.5", "", true, "Error: Label 'XCOR' inside Section [WELLNO_1] not found in file.")]
         [InlineData("NoFilters = 2", "NoFilters = two", true, "Error: While trying to parse 'NoFilters = NaN' inside Section [FILTERDATA] inside Section [WELLNO_1]")]
+        [InlineData("ITEM_NUMBERS = 2", "", true, "Error: Label 'ITEM_NUMBERS' inside Section [FILTERITEM_2] inside Section [WELLNO_1] not found in file.")]
         public void Read_ReportsBrokenFiles(String sFind, String sReplace, Boolean OkRead, String sMessage)
         {
             File.WriteAllText(Path.Combine(sData, "broken.wel"), File.ReadAllText(Path.Combine(sData, "sample.wel")).Replace(sFind, sReplace));
